@@ -7,7 +7,7 @@ namespace VNEActions
 
 		private float _duration;
 
-		public StopMusic(float duration) {
+		public StopMusic(float duration = 0) {
 			_duration = duration;
 		}
 

@@ -7,7 +7,7 @@ namespace VNEActions
 
 		private float _duration;
 
-		public StopSound(float duration) {
+		public StopSound(float duration = 0) {
 		
 			_duration = duration;
 		}
