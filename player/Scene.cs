@@ -288,13 +288,16 @@ public class Scene
 
     /// <summary>
     /// The dialogue read back from the letter sprites through the font metrics, a line break as " / ",
-    /// with the speaker's label first and ▼ for the end-of-text marker; null while it is being written.
+    /// with the speaker's label first and ▼ for the end-of-text marker; null while it is being written or
+    /// the marker is on its way.
     /// </summary>
     string Dialogue()
     {
         var writer = Game.textWriter;
-        var marker = Settled(writer.eotIndicator.gameObject.activeInHierarchy, writer.eotIndicator.GetComponent<Image>().color.a, " ▼", "");
-        if (writer.Status == TextWriterStatus.Writing || writer.Status == TextWriterStatus.Skipping || marker == null) return null;
+        bool shown = writer.gameObject.activeInHierarchy;
+        var marker = Settled(shown, writer.eotIndicator.GetComponent<Image>().color.a, " ▼", "");
+        if (shown && (writer.Status == TextWriterStatus.Writing || writer.Status == TextWriterStatus.Skipping
+            || marker == null || (writer.Status == TextWriterStatus.Done && marker == ""))) return null;
         var letters = writer.transform.GetComponentsInChildren<Image>(false)
             .Where(i => i.sprite != null && i.color.a > 0 && glyphs.ContainsKey((i.sprite.rect.x, i.sprite.rect.y)));
 
