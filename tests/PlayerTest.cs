@@ -39,6 +39,17 @@ public abstract class PlayerTest : IDisposable
         return Output.ToString().Substring(start);
     }
 
+    /// <summary>Asserts that the lines appear in the output in this order.</summary>
+    protected static void InOrder(string output, params string[] lines)
+    {
+        int at = 0;
+        foreach (var line in lines)
+        {
+            at = output.IndexOf(line, at);
+            Assert.True(at >= 0, "missing in order: " + line + "\n" + output);
+        }
+    }
+
     public void Dispose()
     {
         Assert.Empty(Engine.Errors);

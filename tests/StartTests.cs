@@ -5,17 +5,6 @@ using Xunit;
 
 public class StartTests : PlayerTest
 {
-    /// <summary>Asserts that the lines appear in the output in this order.</summary>
-    protected static void InOrder(string output, params string[] lines)
-    {
-        int at = 0;
-        foreach (var line in lines)
-        {
-            at = output.IndexOf(line, at);
-            Assert.True(at >= 0, "missing in order: " + line + "\n" + output);
-        }
-    }
-
     [Fact]
     public void LaunchFadesInFromBlackWithTheTitleMusicThenShowsTheTitleScreen()
     {
