@@ -12,13 +12,13 @@ using Xunit;
 /// </summary>
 public abstract class PlayerTest : IDisposable
 {
+    readonly string folder = Directory.CreateTempSubdirectory().FullName;
     protected readonly string DataPath;
     protected readonly StringWriter Output = new StringWriter();
     protected Scene Scene;
 
     protected PlayerTest()
     {
-        var folder = Directory.CreateTempSubdirectory().FullName;
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
         DataPath = Application.persistentDataPath;
     }
@@ -53,6 +53,6 @@ public abstract class PlayerTest : IDisposable
     public void Dispose()
     {
         Assert.Empty(Engine.Errors);
-        Directory.Delete(Path.GetDirectoryName(Path.GetDirectoryName(Path.GetDirectoryName(DataPath))), true);
+        Directory.Delete(folder, true);
     }
 }
