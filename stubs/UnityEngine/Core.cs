@@ -42,13 +42,8 @@ namespace UnityEngine
             this.name = name;
             transform = (Transform)Add(types.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform());
             foreach (var type in types.Where(t => t != typeof(RectTransform)))
-                AddComponent(type);
+                Add((Component)Activator.CreateInstance(type));
             Engine.objects.Add(this);
-        }
-
-        public Component AddComponent(Type type)
-        {
-            return Add((Component)Activator.CreateInstance(type));
         }
 
         Component Add(Component component)
