@@ -114,6 +114,7 @@ public class TextWriterPanel : MonoBehaviour
 
     public void Clear()
     {
+        StopAllCoroutines();
         // Cleaning is set first, so a fade in progress does not read as Writing while its letters
         // are taken away.
         Status = TextWriterStatus.Cleaning;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -57,20 +58,22 @@ public class PauseTests : PlayerTest
         Launch();
         Assert.Contains("title screen: Start, Exit\n", Take("wait 4"));
 
+        // The first line after the tint that follows three lines: the replay writes those in one frame.
         var tint = Array.FindIndex(Game.actions, a => a is VNEActions.SetSpriteColor);
-        var saved = Array.FindIndex(Game.actions, tint, a => a is VNEActions.WriteText);
-        GameProgress.Save(saved);
+        GameProgress.Save(Enumerable.Range(tint, Game.actions.Length - tint)
+            .First(i => Game.actions.Skip(i - 3).Take(4).All(a => a is VNEActions.WriteText)));
         File.WriteAllLines(DataPath + UserSettings.fileNme, new[] { "0.3", "0.7" });
         Launch();
         Assert.Contains("title screen: Start, Continue, Exit", Take("wait 4"));
 
         var output = Take("click Continue", "wait 6");
-        InOrder(output, "fade: black", "sound: fire (loop), volume 0.0", "sound: fire (loop), volume 0.7", "fade: clear",
-            "text: [Me] Line 218. ▼");
+        InOrder(output, "fade: black", "sound: fire (loop), volume 0.0", "music: Story (loop), volume 0.3", "fade: clear",
+            "text: [Katy] Line 236. ▼");
         Assert.Contains("particles: none\n", output);
-        Assert.Equal("particles: partOgien, snowOverStreet, fireOnStreet", Last(output, "particles"));
+        Assert.Equal("particles: partSniegNadLasem, partOgien", Last(output, "particles"));
         Assert.Equal("girl: dziewczynka2, tint 1.0 0.9 0.5", Last(output, "girl"));
-        Assert.Equal("camera: main, stage 101", Last(output, "camera"));
+        Assert.Equal("camera: main, stage 6", Last(output, "camera"));
+        Assert.Equal("sound: none", Last(output, "sound"));
         Assert.Equal("music: Story (loop), volume 0.3", Last(output, "music"));
         Assert.Equal((1, 1f, false), (Time.timeScale, AudioListener.volume, AudioListener.pause));
     }
