@@ -139,6 +139,11 @@ public class Scene
         return float.Parse(element.InnerText, CultureInfo.InvariantCulture);
     }
 
+    static bool Number(string word, out float number)
+    {
+        return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
+    }
+
     static GameObject Make(string name, Transform parent, bool active, params Type[] components)
     {
         var gameObject = new GameObject(name, components);
@@ -185,6 +190,7 @@ public class Scene
         float seconds = 1;
         Button button;
         Slider slider;
+        float number;
         switch (words.Length == 0 ? "enter" : words[0])
         {
             case "enter":
@@ -199,11 +205,12 @@ public class Scene
             case "click" when Buttons.TryGetValue(words[1], out button) && button.gameObject.activeInHierarchy:
                 button.onClick();
                 break;
-            case "slide" when words.Length == 3 && Sliders.TryGetValue(words[1], out slider) && slider.gameObject.activeInHierarchy:
-                slider.value = float.Parse(words[2], CultureInfo.InvariantCulture);
+            case "slide" when words.Length == 3 && Sliders.TryGetValue(words[1], out slider) && slider.gameObject.activeInHierarchy
+                && Number(words[2], out number):
+                slider.value = number;
                 break;
-            case "wait" when words.Length == 2:
-                seconds += float.Parse(words[1], CultureInfo.InvariantCulture);
+            case "wait" when words.Length == 2 && Number(words[1], out number):
+                seconds += number;
                 break;
             default:
                 output.WriteLine("not taken: " + line);
@@ -288,16 +295,15 @@ public class Scene
 
     /// <summary>
     /// The dialogue read back from the letter sprites through the font metrics, a line break as " / ",
-    /// with the speaker's label first and ▼ for the end-of-text marker; null while it is being written or
-    /// the marker is on its way.
+    /// with the speaker's label first and ▼ once the text writer is Done (the end-of-text marker then
+    /// fades in); null while it is being written.
     /// </summary>
     string Dialogue()
     {
         var writer = Game.textWriter;
         bool shown = writer.gameObject.activeInHierarchy;
-        var marker = Settled(shown, writer.eotIndicator.GetComponent<Image>().color.a, " ▼", "");
-        if (shown && (writer.Status == TextWriterStatus.Writing || writer.Status == TextWriterStatus.Skipping
-            || marker == null || (writer.Status == TextWriterStatus.Done && marker == ""))) return null;
+        if (shown && (writer.Status == TextWriterStatus.Writing || writer.Status == TextWriterStatus.Skipping)) return null;
+        var marker = shown && writer.Status == TextWriterStatus.Done ? " ▼" : "";
         var letters = writer.transform.GetComponentsInChildren<Image>(false)
             .Where(i => i.sprite != null && i.color.a > 0 && glyphs.ContainsKey((i.sprite.rect.x, i.sprite.rect.y)));
 

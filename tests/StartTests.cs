@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -28,7 +29,7 @@ public class StartTests : PlayerTest
         Engine.Press(KeyCode.Return);
         Scene.Run(0.05f, Output);
         Assert.Equal(TextWriterStatus.Done, Game.textWriter.Status);
-        Assert.Contains("text: Line 2. ▼", Take("wait 0"));
+        Assert.Contains("text: Line 2. ▼", Output.ToString());
     }
 
     [Fact]
@@ -44,7 +45,11 @@ public class StartTests : PlayerTest
             "particles: partOgien, snowOverStreet\n", "camera: main, stage 101",
             "particles: partOgien, snowOverStreet, fireOnStreet", "girl: dziewczynka2, tint 1.0 0.9 0.5",
             "particles: partSniegNadLasem, partOgien\n", "music: Snowfall (loop)", "text: [Me] Line 318. ▼",
-            "story screen: hidden", "camera: main, stage 13", "the game quit");
+            "story screen: hidden", "camera: main, stage 13", "particles: partSniegNadLasem, partOgien, outroSnow",
+            "the game quit");
+        var line = typeof(VNEActions.WriteText).GetField("_text", BindingFlags.Instance | BindingFlags.NonPublic);
+        foreach (var text in Game.actions.OfType<VNEActions.WriteText>())
+            Assert.Contains(line.GetValue(text) + " ▼\n", output);
     }
 
     [Fact]

@@ -66,8 +66,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Activating runs Awake on the behaviours that have not had it; deactivating stops the
-        /// coroutines of the behaviours on this object and under it.
+        /// Activating runs Awake on the behaviours that have not had it and plays the particle
+        /// systems; deactivating stops the coroutines of the behaviours on this object and under it.
         /// </summary>
         public void SetActive(bool value)
         {

@@ -114,6 +114,9 @@ namespace UnityEngine
                 behaviour.awoken = true;
                 Call(behaviour, "Awake");
             }
+            // Play On Awake, on by default: a particle system plays as its object becomes active.
+            foreach (var particles in gameObject.transform.GetComponentsInChildren<ParticleSystem>(false))
+                particles.Play();
         }
 
         static void Call(MonoBehaviour behaviour, string message)
