@@ -21,6 +21,9 @@ public class AudioController : MonoBehaviour
 	public AudioSource MusicPlayerSource;
 	public SoundListItem[] Clips;
 	private UserSettings _userSettings;
+	// Each play or stop counts one up, so a fade started before it sees it was replaced and ends.
+	private int _musicFade;
+	private int _soundFade;
 
 	public AudioController() { }
 
@@ -53,6 +56,7 @@ public class AudioController : MonoBehaviour
 		}
 		// Music always loops, whichever path starts it.
 		MusicPlayerSource.loop = true;
+		_musicFade++;
 		// If music is already playing, it fades out before the new track fades in; otherwise it
 		// only fades in.
 		if (duration > 0) {
@@ -71,11 +75,14 @@ public class AudioController : MonoBehaviour
 	private IEnumerator SwitchMusic(float duration, AudioClip clip) {
 		// The fade-out always takes 3 seconds, whatever the duration; duration applies only to the
 		// fade-in.
+		int fade = _musicFade;
 		yield return StartCoroutine (FadeOutMusic (3.0f));
+		if (fade != _musicFade) yield break;
 		yield return StartCoroutine (FadeInMusic (duration, clip));
 	}
 
 	public void StopMusic(float duration) {
+		_musicFade++;
 		if (duration > 0) {
 			StartCoroutine(FadeOutMusic(duration));
 		} else {
@@ -98,6 +105,7 @@ public class AudioController : MonoBehaviour
 
 		// The loop flag is set before either path, so the fade-in also uses it.
 		SoundEffectSource.loop = loop;
+		_soundFade++;
 
 		if (duration > 0) {
 			StartCoroutine (FadeInLoopingSound (duration, clip));
@@ -109,6 +117,7 @@ public class AudioController : MonoBehaviour
 	}
 
 	public void StopLoopingSound(float duration = 0) {
+		_soundFade++;
 		if (duration > 0) {
 			StartCoroutine (FadeOutLoopingSound(duration));
 		} else {
@@ -121,6 +130,7 @@ public class AudioController : MonoBehaviour
 
 	private IEnumerator FadeInLoopingSound (float duration, AudioClip clip) {
 		float elapsedTime = 0;
+		int fade = _soundFade;
 		SoundEffectSource.volume = 0f;
 		if (clip != null) {
 			SoundEffectSource.clip = clip;
@@ -134,6 +144,7 @@ public class AudioController : MonoBehaviour
 			SoundEffectSource.volume = Mathf.Lerp (0.0f, _userSettings.SFXVolume, (elapsedTime / duration));
 
 			yield return null;
+			if (fade != _soundFade) yield break;
 		}
 
 		SoundEffectSource.volume = _userSettings.SFXVolume;
@@ -141,6 +152,7 @@ public class AudioController : MonoBehaviour
 
 	private IEnumerator FadeOutLoopingSound (float duration) {
 		float elapsedTime = 0;
+		int fade = _soundFade;
 
 		while (elapsedTime < duration) {
 			elapsedTime += Time.unscaledDeltaTime;
@@ -148,6 +160,7 @@ public class AudioController : MonoBehaviour
 			// is 0.4.
 			SoundEffectSource.volume = _userSettings.SFXVolume - Mathf.Lerp (0.0f, _userSettings.SFXVolume, (elapsedTime / duration));
 			yield return null;
+			if (fade != _soundFade) yield break;
 		}
 
 		// Pauses when done but leaves volume near zero; PlaySound and the fade-in set it again.
@@ -158,6 +171,7 @@ public class AudioController : MonoBehaviour
 	private IEnumerator FadeOutMusic(float duration)
 	{
 		float elapsedTime = 0;
+		int fade = _musicFade;
 
 		while (elapsedTime < duration)
 		{
@@ -165,6 +179,7 @@ public class AudioController : MonoBehaviour
 			// Volume runs from MusicVolume down to 0: with volume 1 and 3s, after 1.5s it is 0.5.
 			SetMusicVolume(_userSettings.MusicVolume - Mathf.Lerp(0.0f, _userSettings.MusicVolume, (elapsedTime / duration)));
 			yield return null;
+			if (fade != _musicFade) yield break;
 		}
 
 		SetMusicVolume(0f);
@@ -174,6 +189,7 @@ public class AudioController : MonoBehaviour
 	private IEnumerator FadeInMusic(float duration, AudioClip clip = null)
 	{
 		float elapsedTime = 0;
+		int fade = _musicFade;
 		// Starts silent so Play does not produce a burst at full volume before the fade.
 		SetMusicVolume (0f);
 		if (clip != null) {
@@ -187,6 +203,7 @@ public class AudioController : MonoBehaviour
 			SetMusicVolume(Mathf.Lerp(0.0f, _userSettings.MusicVolume, (elapsedTime / duration)));
 
 			yield return null;
+			if (fade != _musicFade) yield break;
 		}
 
 		SetMusicVolume(_userSettings.MusicVolume);

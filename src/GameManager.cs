@@ -246,6 +246,8 @@ public class GameManager : MonoBehaviour
         Time.timeScale = 100;
         cameraAnimator.speed = 100;
         var savedIndex = GameProgress.Load();
+        // The saved line is what an exit saves until Kolderka finishes another one.
+        _currentIndex = savedIndex;
         // Text actions older than the last three indices are skipped during the replay, so only
         // the lines just before the resume point get written again. Example: savedIndex 50 gives
         // safeIndex 47; WriteText actions at indices 0 to 46 are skipped, and anything at 47 to 49

@@ -17,9 +17,10 @@ public static class GameProgress
         if (System.IO.File.Exists(Application.persistentDataPath + fileNme))
         {
             string[] t = System.IO.File.ReadAllLines(Application.persistentDataPath + fileNme);
-            // A file whose first line is not a multiple of Version is rejected; a non-numeric or
-            // empty first line throws instead of returning false.
-            if (int.Parse(t[0]) % Version == 0)
+            // A file that is empty, or whose first line is not a number or not a multiple of
+            // Version, is rejected.
+            int saved;
+            if (t.Length > 0 && int.TryParse(t[0], out saved) && saved % Version == 0)
             {
                 return true;
             }

@@ -80,8 +80,8 @@ public class TextWriterPanel : MonoBehaviour
         GameObject referenceLetterObj = gameObject.transform.FindChild("referenceLetterImage").gameObject;
 
         InitializeSpriteFont(spriteFont, spriteFontMetrics.text);
-        // At most 350 letters can be shown at once. Extra letters get null from the pool, which
-        // fails when they are positioned.
+        // At most 350 letters can be shown at once. Extra letters get null from the pool and are
+        // left out.
         InitializeLettersPool(referenceLetterObj, transform, 350);
 
         Destroy(referenceLetterObj);
@@ -182,6 +182,7 @@ public class TextWriterPanel : MonoBehaviour
             {
                 char currentLetter = word[j];
                 GameObject letter = GetLetterFromPool(currentLetter);
+                if (letter == null) continue;
 
                 GameObject letterImageObj = letter;
                 Image letterImage = letterImageObj.GetComponent<Image>();

@@ -51,8 +51,7 @@ public class TitleScreen : MonoBehaviour {
 
     public void Hide(Action callback = null)
     {
-        callback = null;
-        StartCoroutine(HideAnimation(null));
+        StartCoroutine(HideAnimation(callback));
     }
     public void Show(Action callback = null)
     {
@@ -60,6 +59,9 @@ public class TitleScreen : MonoBehaviour {
         // appears.
         _canvasGroup.alpha = 0;
         _rectLogo.localScale = new Vector3(1.2f, 1.2f, 1.2f);
+        // The hide animation faded the buttons out, so they are shown again.
+        foreach (GameObject button in new GameObject[] { btnStart, btnContinue, btnExit })
+            button.GetComponent<Image>().color = Color.white;
 
         _enabled = true;
 

@@ -27,15 +27,17 @@ public class VisualNovelScreen : MonoBehaviour, IScreenTransition
     }
 
     /// <summary>
-    /// Each call starts again from alpha 0, or from 1 in Hide.
+    /// Each call starts again from alpha 0, or from 1 in Hide, and stops the fade in progress.
     /// </summary>
     public void Show()
     {
+        StopAllCoroutines();
         _canvasGroup.alpha = 0;
         StartCoroutine(FadeInAnimation());
     }
     public void Hide()
     {
+        StopAllCoroutines();
         _canvasGroup.alpha = 1;
         StartCoroutine(FadeOutAnimation());
     }

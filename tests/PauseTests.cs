@@ -60,8 +60,9 @@ public class PauseTests : PlayerTest
 
         // The first line after the tint that follows three lines: the replay writes those in one frame.
         var tint = Array.FindIndex(Game.actions, a => a is VNEActions.SetSpriteColor);
-        GameProgress.Save(Enumerable.Range(tint, Game.actions.Length - tint)
-            .First(i => Game.actions.Skip(i - 3).Take(4).All(a => a is VNEActions.WriteText)));
+        var saved = Enumerable.Range(tint, Game.actions.Length - tint)
+            .First(i => Game.actions.Skip(i - 3).Take(4).All(a => a is VNEActions.WriteText));
+        GameProgress.Save(saved);
         File.WriteAllLines(DataPath + UserSettings.fileNme, new[] { "0.3", "0.7" });
         Launch();
         Assert.Contains("title screen: Start, Continue, Exit", Take("wait 4"));
@@ -76,6 +77,10 @@ public class PauseTests : PlayerTest
         Assert.Equal("sound: none", Last(output, "sound"));
         Assert.Equal("music: Story (loop), volume 0.3", Last(output, "music"));
         Assert.Equal((1, 1f, false), (Time.timeScale, AudioListener.volume, AudioListener.pause));
+
+        // An exit before the saved line is moved on from saves that line again.
+        Assert.Contains("the game quit", Take("esc", "click PauseExit"));
+        Assert.Equal(saved * 17, int.Parse(File.ReadAllText(DataPath + GameProgress.fileNme)));
     }
 
     static string Last(string output, string what)

@@ -16,6 +16,10 @@ public class RulesTests : PlayerTest
 
         File.WriteAllText(file, "52");
         Assert.False(GameProgress.CanContinue());
+        File.WriteAllText(file, "");
+        Assert.False(GameProgress.CanContinue());
+        File.WriteAllText(file, "abc");
+        Assert.False(GameProgress.CanContinue());
     }
 
     [Fact]

@@ -79,6 +79,52 @@ public class StartTests : PlayerTest
         Assert.Equal(14 - 2.3f, letters[1] - letters[0], 3);
         Assert.Equal(14, letters[3] - letters[2], 3);
         Assert.Equal(350, writer.transform.GetComponentsInChildren<Image>(true).Length);
+
+        // Letters past the pool's 350 are left out.
+        writer.Write(string.Join(" ", Enumerable.Repeat("word", 90)), Actor.None);
+        writer.SkipToEnd();
+        Assert.Contains(" word wo ▼\n", Take("wait 0"));
+    }
+
+    [Fact]
+    public void TheTitleScreenHandsOnItsHideCallbackAndShowsItsButtonsAgain()
+    {
+        Launch();
+        Take("wait 4");
+        Game.titleScreen.Hide(() => Game.titleScreen.Show());
+
+        InOrder(Take("wait 8"), "title screen: hidden", "title screen: Start, Exit\n");
+    }
+
+    [Fact]
+    public void TheStoryScreenStopsTheFadeInProgressWhenItIsShownOrHidden()
+    {
+        Launch();
+        var screen = Game.visualNovelScreen;
+        screen.gameObject.SetActive(true);
+        screen.Show();
+        Scene.Run(0.5f, Output);
+        screen.Hide();
+        Scene.Run(0.7f, Output);
+
+        Assert.Equal(ScreenTransitionStatus.FadingOut, screen.TransitionStatus);
+    }
+
+    [Fact]
+    public void ANewTrackOrSoundEndsTheFadeOutBeforeIt()
+    {
+        Launch();
+        var audio = Game.audioController;
+        audio.StopMusic(3);
+        audio.PlaySound("fire", true);
+        audio.StopLoopingSound(2);
+        Take("wait 0");
+        audio.PlayMusic("Story");
+        audio.PlaySound("radio", true);
+        var output = Take("wait 3");
+
+        InOrder(output, "music: Story (loop), volume 0.5", "sound: radio (loop), volume 0.5");
+        Assert.DoesNotContain(": none", output);
     }
 
     [Fact]

@@ -19,11 +19,12 @@ namespace VNEActions
 		public IEnumerator PerformeAction (GameManager gm, bool restoring = false)
 		{
 			// When not waiting, flips _wait and reruns itself as a separate coroutine, so the
-			// caller returns immediately while the fade continues. The flag stays true afterwards,
-			// so later runs of this instance block.
+			// caller returns immediately while the fade continues. The rerun is past this check
+			// once started, so the flag is put back for later runs of this instance.
 			if (!_wait) {
 				_wait = true;
 				gm.StartCoroutine (PerformeAction (gm, restoring));
+				_wait = false;
 				yield break;
 			}
 
