@@ -11,10 +11,6 @@ using UnityEngine.UI;
 /// </summary>
 public class TextWriterPanel : MonoBehaviour
 {
-    /// <summary>
-    /// WHITE_SPACE_SIZE and LETTER_SPACE_SIZE match the 6 and -2 written directly in PositionText,
-    /// so change them together.
-    /// </summary>
     const float WHITE_SPACE_SIZE = 6;
     const float LETTER_SPACE_SIZE = -2;
     const float LINE_HEIGHT = 35;
@@ -145,8 +141,8 @@ public class TextWriterPanel : MonoBehaviour
         float marginRight = MARGIN_RIGHT * scaleRatioHeight;
         float marginTop = MARGIN_TOP * scaleRatioWidth;
         float lineHeight = LINE_HEIGHT * scaleRatioWidth;
-        float letterOverlap = -2 * scaleRatioHeight;
-        float whiteSpaceSize = 6 * scaleRatioHeight;
+        float letterOverlap = LETTER_SPACE_SIZE * scaleRatioHeight;
+        float whiteSpaceSize = WHITE_SPACE_SIZE * scaleRatioHeight;
 
         float usableResolutionWidth = resolutionWidth - marginLeft - marginRight;
 
