@@ -180,8 +180,7 @@ public class TextWriterPanel : MonoBehaviour
                 GameObject letter = GetLetterFromPool(currentLetter);
                 if (letter == null) continue;
 
-                GameObject letterImageObj = letter;
-                Image letterImage = letterImageObj.GetComponent<Image>();
+                Image letterImage = letter.GetComponent<Image>();
                 letterImage.color = new Color(1, 1, 1, 0);
 
                 Vector2 temp = cursor;
@@ -339,8 +338,7 @@ public class TextWriterPanel : MonoBehaviour
 
         foreach (GameObject letter in _activeLetters)
         {
-            GameObject goImage = letter;
-            Image image = goImage.GetComponent<Image>();
+            Image image = letter.GetComponent<Image>();
             while (image.color.a < 1f)
             {
                 // Checked every frame so a skip is taken even in the middle of a letter.
@@ -364,9 +362,8 @@ public class TextWriterPanel : MonoBehaviour
     }
     void ShowAllLetters()
     {
-        foreach (GameObject activeLetter in _activeLetters)
+        foreach (GameObject letter in _activeLetters)
         {
-            GameObject letter = activeLetter;
             Image image = letter.GetComponent<Image>();
 
             image.color = Color.white;
@@ -436,7 +433,7 @@ public class TextWriterPanel : MonoBehaviour
 
     GameObject AssignLetter(GameObject target, char c)
     {
-        Image image = (Image)target.GetComponent<Image>();
+        Image image = target.GetComponent<Image>();
         Sprite sprite;
 
         bool isLetterFound = _charsSprites.TryGetValue(c, out sprite);
