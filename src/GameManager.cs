@@ -159,8 +159,7 @@ public class GameManager : MonoBehaviour
         // Clearing _isRunning here means Escape no longer calls PauseGame during the outro.
         _isRunning = false;
         outroSnow.gameObject.SetActive(true);
-        var cameraGameObject = Camera.main;
-        cameraGameObject.enabled = false;
+        Camera.main.enabled = false;
 
         var outroCamera = GameObject.Find("OutroCamera");
         outroCamera.GetComponent<Camera>().enabled = true;
