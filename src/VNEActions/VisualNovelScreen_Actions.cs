@@ -17,12 +17,12 @@ namespace VNEActions
             _particle = particle;
         }
 
-        public IEnumerator PerformeAction(GameManager gm, bool restoing = false)
+        public IEnumerator PerformeAction(GameManager gm, bool restoring = false)
         {
             _particle.gameObject.SetActive(true);
             // While restoring, the object is turned on but not played, so effects already seen do
             // not play again.
-            if (!restoing)
+            if (!restoring)
                 _particle.Play();
             yield break;
         }
